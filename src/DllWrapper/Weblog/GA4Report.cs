@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace DllWrapper.Weblog
+{
+    /// <summary>
+    /// Holds the native weblog pointer without owning it: disposal only clears the field.
+    /// </summary>
+    internal unsafe class GA4Report : IReport, IDisposable
+    {
+        private IWebLog* m_pWebLog;
+        private string m_gaid;
+        private string m_productName;
+        private string m_productVersion;
+        private Dictionary<string, string> m_dicHistory;
+
+        public GA4Report(IWebLog* pWebLog)
+        {
+            m_pWebLog = pWebLog;
+            m_dicHistory = new Dictionary<string, string>();
+        }
+
+        private void ReleaseWebLog()
+        {
+            if (m_pWebLog != null)
+            {
+                m_pWebLog = null;
+            }
+        }
+
+        public void Init(string gaid, string product_name, string product_version)
+        {
+            m_gaid = gaid;
+            m_productName = product_name;
+            m_productVersion = product_version;
+        }
+
+        /// <summary>
+        /// Swaps each listed symbol for '_'. An empty symbol set falls back to a default list that
+        /// also includes '&amp;' and '='.
+        /// </summary>
+        private void StringRepalceFunc(ref string str, string symbols)
+        {
+            if (string.IsNullOrEmpty(str))
+            {
+                return;
+            }
+            // Answers from the cache. Since that cache is shared with StringStandardize, a string
+            // first seen there returns that method's result instead.
+            if (m_dicHistory.ContainsKey(str))
+            {
+                str = m_dicHistory[str];
+                return;
+            }
+            string original = str;
+            if (string.IsNullOrEmpty(symbols))
+            {
+                symbols = "!#&'*+,:;=?@/";
+            }
+            for (int i = 0; i < symbols.Length; i++)
+            {
+                str = str.Replace(symbols[i], '_');
+            }
+            // Caches only strings that changed, and stops adding once 100 entries are held.
+            if (original != str && m_dicHistory.Count < 100)
+            {
+                m_dicHistory[original] = str;
+            }
+        }
+
+        private void StringStandardize(ref string str)
+        {
+            if (string.IsNullOrEmpty(str))
+            {
+                return;
+            }
+            if (m_dicHistory.ContainsKey(str))
+            {
+                str = m_dicHistory[str];
+                return;
+            }
+            string original = str;
+            // '&' and '=' are kept so that "&ep.cd" separators and key=value pairs survive for the
+            // split below.
+            StringRepalceFunc(ref str, "!#'*+,:;?@/");
+            string result = string.Empty;
+            string separator = "&ep.cd";
+            string[] parts = str.Split(new string[] { separator }, StringSplitOptions.None);
+            for (int i = 0; i < parts.Length; i++)
+            {
+                string part = parts[i];
+                if (!string.IsNullOrEmpty(part))
+                {
+                    int position = part.IndexOf("=");
+                    // Drops segments with no '=' or an empty value; for example,
+                    // "&ep.cdx=1&ep.cdy=" becomes "&ep.cdx=1".
+                    if (position != -1 && position != part.Length - 1)
+                    {
+                        // Every kept segment gets the separator prefixed again, so a leading
+                        // segment without one gains it.
+                        result = result + (separator + part);
+                    }
+                }
+            }
+            if (original != result && m_dicHistory.Count < 100)
+            {
+                m_dicHistory[original] = result;
+            }
+            str = result;
+        }
+
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                ReleaseWebLog();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}
