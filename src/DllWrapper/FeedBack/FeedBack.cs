@@ -37,6 +37,21 @@ namespace DllWrapper.FeedBack
             return feedBack.UploadFile(pid, "attachment_win@mail.example", name, string.Empty, local, true);
         }
 
+        /// <summary>
+        /// Uploads through the legacy weblog of the shared wrapper, so the monitor config that the
+        /// reports use applies here too; a wrapper whose config failed gives a non-zero result.
+        /// </summary>
+        private int UploadFile(int pid, string sender, string name, string remoteFolder, string local, bool heavy)
+        {
+            m_wrapper = DllWrapper.Weblog.WeblogWrapper.Instance();
+            IWebLog* webLog = m_wrapper.LegacyWebLog;
+            if (webLog == null)
+            {
+                return -1;
+            }
+            return webLog->UploadFile(pid, sender, name, remoteFolder, local, heavy);
+        }
+
         private void ReleaseNativeBuffers()
         {
             if (m_attchmentID != null)

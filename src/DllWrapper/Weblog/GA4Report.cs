@@ -36,6 +36,50 @@ namespace DllWrapper.Weblog
             m_productVersion = product_version;
         }
 
+        public virtual int Report(int pid, string category, string action, Dictionary<string, string> labels, string dimension, string account)
+        {
+            return SendEvent(pid, category, action, new Dictionary<string, string>(labels), dimension, account);
+        }
+
+        public virtual int Report(int pid, string category, string action, string result_lable, string dimension, string account)
+        {
+            Dictionary<string, string> parameters = new Dictionary<string, string>();
+            parameters["event_label"] = result_lable;
+            return SendEvent(pid, category, action, parameters, dimension, account);
+        }
+
+        public virtual int CoreFuncProcessReport(int pid, string coreFuncName, string eventType, int stepNum, string category, string action, Dictionary<string, string> labels, string dimension, string account)
+        {
+            Dictionary<string, string> parameters = new Dictionary<string, string>(labels);
+            parameters["core_func_name"] = coreFuncName;
+            parameters["event_type"] = eventType;
+            parameters["step_num"] = stepNum.ToString();
+            return SendEvent(pid, category, action, parameters, dimension, account);
+        }
+
+        /// <summary>
+        /// Builds one hit: the action is the event name, each parameter an "ep." value with the
+        /// default symbols replaced, then the standardized dimension as it comes out.
+        /// </summary>
+        private int SendEvent(int pid, string category, string action, Dictionary<string, string> parameters, string dimension, string account)
+        {
+            parameters["category"] = category;
+            parameters["pid"] = pid.ToString();
+            parameters["account"] = account;
+            parameters["product_name"] = m_productName;
+            parameters["product_version"] = m_productVersion;
+            StringRepalceFunc(ref action, string.Empty);
+            string hit = "en=" + action;
+            foreach (KeyValuePair<string, string> parameter in parameters)
+            {
+                string value = parameter.Value;
+                StringRepalceFunc(ref value, string.Empty);
+                hit = hit + "&ep." + parameter.Key + "=" + value;
+            }
+            StringStandardize(ref dimension);
+            return m_pWebLog->SendGa4(m_gaid, hit + dimension);
+        }
+
         /// <summary>
         /// Swaps each listed symbol for '_'. An empty symbol set falls back to a default list that
         /// also includes '&amp;' and '='.

@@ -44,6 +44,11 @@ namespace DllWrapper.Weblog
       return 0;
     }
 
+    public virtual int Report(int pid, string category, string action, string result_lable, string dimension, string account)
+    {
+      return 0;
+    }
+
     public virtual int CoreFuncProcessReport(int pid, string coreFuncName, string eventType, int stepNum, string category, string action, Dictionary<string, string> labels, string dimension, string account)
     {
       return 0;

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -48,6 +50,31 @@ namespace DllWrapper.Weblog
         private static string s_monitorConfig = string.Empty;
         private static Version s_monitorVersion = null;
         private static object s_instanceLock = new object();
+
+        /// <summary>
+        /// Reads the monitor config that InitWithMonitorProcess named, loads the weblog SDK from it
+        /// and starts both workers.
+        /// </summary>
+        internal WeblogWrapper()
+        {
+            m_gaLock = new object();
+            m_dataLock = new object();
+            m_lifecycleLock = new object();
+            m_gaQueue = new BlockingCollection<GAInfo>();
+            m_dataQueue = new BlockingCollection<GAInfo>();
+            m_gaReports = new Dictionary<string, GA4Report>();
+            m_productVersion = s_monitorVersion == null ? string.Empty : s_monitorVersion.ToString();
+            m_nConfigResult = LoadMonitorConfig(s_monitorConfig);
+            Module1.cxt("Monitor config", m_nConfigResult);
+            m_pUetReport = new UETReport(m_pLegacyWebLog);
+            m_gaTask = Task.Factory.StartNew(GaMessageLoop, TaskCreationOptions.LongRunning);
+            m_dataTask = Task.Factory.StartNew(DataMessageLoop, TaskCreationOptions.LongRunning);
+        }
+
+        ~WeblogWrapper()
+        {
+            Dispose(false);
+        }
 
         /// <summary>
         /// Lazy singleton created under a static lock; all callers share one instance.
@@ -368,6 +395,200 @@ namespace DllWrapper.Weblog
                 return m_gaReports[ga4_id];
             }
             return null;
+        }
+
+        /// <summary>
+        /// One key=value a line: product_name, ga4_id and sink, a relative sink being taken from the
+        /// config file's folder. Returns 0 once the file was read and the SDK loaded from it.
+        /// </summary>
+        private int LoadMonitorConfig(string configPath)
+        {
+            Dictionary<string, string> config = new Dictionary<string, string>();
+            try
+            {
+                foreach (string line in File.ReadAllLines(configPath))
+                {
+                    int position = line.IndexOf('=');
+                    if (position > 0)
+                    {
+                        config[line.Substring(0, position).Trim()] = line.Substring(position + 1).Trim();
+                    }
+                }
+                configPath = Path.GetFullPath(configPath);
+            }
+            catch (Exception ex)
+            {
+                Module1.cxs("Monitor config unreadable: {0}", ex.Message);
+                return 1;
+            }
+            config.TryGetValue("product_name", out m_productName);
+            config.TryGetValue("ga4_id", out m_defaultGa4Id);
+            string sink;
+            if (!config.TryGetValue("sink", out sink) || sink.Length == 0)
+            {
+                return 2;
+            }
+            sink = Path.Combine(Path.GetDirectoryName(configPath), sink);
+            m_hLegacySdk = HINSTANCE__.LoadLibrary(sink);
+            m_hNewSdk = HINSTANCE__.LoadLibrary(sink);
+            m_pLegacyWebLog = IWebLog.Create(m_hLegacySdk);
+            m_pNewWebLog = IWebLogNew.Create(m_hNewSdk);
+            return 0;
+        }
+
+        /// <summary>
+        /// The legacy weblog that FeedBack uploads through; null when the config failed.
+        /// </summary>
+        internal IWebLog* LegacyWebLog
+        {
+            get { return m_pLegacyWebLog; }
+        }
+
+        private int SendGa4(GAInfo info)
+        {
+            GA4Report report;
+            lock (m_gaLock)
+            {
+                report = GetGa4Report(info.GA4ID);
+            }
+            if (report == null)
+            {
+                return -1;
+            }
+            if (info.IsCoreFunc)
+            {
+                return report.CoreFuncProcessReport(info.Pid, info.CoreFuncName, info.EventType, info.CoreFuncStep, info.Category, info.Action, info.Lables, info.Dimension, info.Account);
+            }
+            if (info.Lables != null)
+            {
+                return report.Report(info.Pid, info.Category, info.Action, info.Lables, info.Dimension, info.Account);
+            }
+            return report.Report(info.Pid, info.Category, info.Action, info.Lable, info.Dimension, info.Account);
+        }
+
+        private void SendUet(GAInfo info)
+        {
+            Module1.cxt("UET", m_pUetReport.Report(info.Category, info.Action, info.Lable));
+        }
+
+        private int SendBigData(GAInfo info, ref bool stopRetry)
+        {
+            lock (m_dataLock)
+            {
+                if (!m_bInitRequested)
+                {
+                    // The new weblog is initialised before its first item; the login and cracked
+                    // state set until then is sent now.
+                    m_bInitRequested = true;
+                    m_bNewInitialized = m_pNewWebLog != null;
+                    if (m_bNewInitialized)
+                    {
+                        Module1.cxt("Pending state", ApplyPendingState());
+                    }
+                }
+            }
+            if (m_pNewWebLog == null)
+            {
+                stopRetry = true;
+                return -1;
+            }
+            StringBuilder data = new StringBuilder();
+            if (info.CommonFields != null)
+            {
+                AppendFields(data, info.CommonFields);
+            }
+            AppendField(data, "pid", info.Pid.ToString());
+            AppendField(data, "category", info.Category);
+            AppendField(data, "action", info.Action);
+            if (info.Lables != null)
+            {
+                AppendFields(data, info.Lables);
+            }
+            else
+            {
+                AppendField(data, "label", info.Lable);
+            }
+            AppendField(data, "dimension", info.Dimension);
+            AppendField(data, "account", info.Account);
+            if (info.IsCoreFunc)
+            {
+                AppendField(data, "core_func_name", info.CoreFuncName);
+                AppendField(data, "event_type", info.EventType);
+                AppendField(data, "step_num", info.CoreFuncStep.ToString());
+            }
+            AppendField(data, "product_name", m_productName);
+            AppendField(data, "product_version", m_productVersion);
+            return m_pNewWebLog->SendData(data.ToString());
+        }
+
+        private int UpdateInfo(Dictionary<string, string> fields)
+        {
+            if (m_pNewWebLog == null)
+            {
+                return -1;
+            }
+            StringBuilder data = new StringBuilder();
+            AppendFields(data, fields);
+            return m_pNewWebLog->UpdateInfo(data.ToString());
+        }
+
+        private static void AppendFields(StringBuilder data, Dictionary<string, string> fields)
+        {
+            foreach (KeyValuePair<string, string> field in fields)
+            {
+                AppendField(data, field.Key, field.Value);
+            }
+        }
+
+        private static void AppendField(StringBuilder data, string key, string value)
+        {
+            if (data.Length > 0)
+            {
+                data.Append('&');
+            }
+            data.Append(key).Append('=').Append(value);
+        }
+
+        /// <summary>
+        /// Native release: disposes the cached GA4 reports, then the weblog objects and the SDK.
+        /// </summary>
+        private void dhm()
+        {
+            lock (m_gaLock)
+            {
+                foreach (GA4Report report in m_gaReports.Values)
+                {
+                    report.Dispose();
+                }
+                m_gaReports.Clear();
+            }
+            lock (m_dataLock)
+            {
+                if (m_pLegacyWebLog != null)
+                {
+                    IWebLog.Release(m_pLegacyWebLog);
+                    m_pLegacyWebLog = null;
+                }
+                if (m_pNewWebLog != null)
+                {
+                    IWebLogNew.Release(m_pNewWebLog);
+                    m_pNewWebLog = null;
+                }
+                if (m_hLegacySdk != null)
+                {
+                    HINSTANCE__.FreeLibrary(m_hLegacySdk);
+                    m_hLegacySdk = null;
+                }
+                if (m_hNewSdk != null)
+                {
+                    HINSTANCE__.FreeLibrary(m_hNewSdk);
+                    m_hNewSdk = null;
+                }
+            }
+            lock (m_lifecycleLock)
+            {
+                m_bDisposed = true;
+            }
         }
 
         [HandleProcessCorruptedStateExceptions]
