@@ -1,5 +1,5 @@
 using System.Linq;
-using System.Threading.Tasks;
+using System.Threading;
 using DllWrapper.Register;
 using DllWrapper.Weblog;
 using Xunit;
@@ -9,11 +9,23 @@ public class RegisterWrapperSingletonTests
     [Fact]
     public void InstanceGivesOneWrapperToCallersOnSeveralThreads()
     {
-        Task<RegisterWrapper>[] callers = Enumerable.Range(0, 16)
-            .Select(i => Task.Run(() => RegisterWrapperSingleton.Instance()))
-            .ToArray();
-        Task.WaitAll(callers);
-        Assert.NotNull(callers[0].Result);
-        Assert.All(callers, caller => Assert.Same(callers[0].Result, caller.Result));
+        const int callers = 8;
+        RegisterWrapper[] seen = new RegisterWrapper[callers];
+        using (Barrier start = new Barrier(callers))
+        {
+            Thread[] threads = Enumerable.Range(0, callers)
+                .Select(i => new Thread(() => { start.SignalAndWait(); seen[i] = RegisterWrapperSingleton.Instance(); }))
+                .ToArray();
+            foreach (Thread thread in threads)
+            {
+                thread.Start();
+            }
+            foreach (Thread thread in threads)
+            {
+                thread.Join();
+            }
+        }
+        Assert.NotNull(seen[0]);
+        Assert.All(seen, wrapper => Assert.Same(seen[0], wrapper));
     }
 }
