@@ -18,8 +18,8 @@ public class WeblogWrapperTests
         }
         string[] lines = config.Lines();
         Assert.Contains("ga4\tG-DEFAULT\ten=open_save&ep.event_label=ok_1&ep.category=menu_file&ep.pid=7&ep.account=user_x&ep.product_name=Studio&ep.product_version=1.2.3&ep.cd1=a_b", lines);
-        Assert.Contains("uet\tec=menu:file&ea=open&save&el=ok=1", lines);
-        Assert.Contains("data\tos=linux&pid=7&category=menu:file&action=open&save&label=ok=1&dimension=&ep.cd1=a:b&ep.cd2=&account=user@x&product_name=Studio&product_version=1.2.3", lines);
+        Assert.Contains("uet\tec=menu%3Afile&ea=open%26save&el=ok%3D1", lines);
+        Assert.Contains("data\tos=linux&pid=7&category=menu%3Afile&action=open%26save&label=ok%3D1&dimension=%26ep.cd1%3Da%3Ab%26ep.cd2%3D&account=user%40x&product_name=Studio&product_version=1.2.3", lines);
     }
 
     [Fact]
@@ -48,7 +48,7 @@ public class WeblogWrapperTests
         }
         string[] lines = config.Lines();
         Assert.Contains(lines, line => line.StartsWith("ga4\tG-DEFAULT\ten=multi&ep.k1=v1&ep.k2=v_2&ep.category=c&"));
-        Assert.Contains(lines, line => line.StartsWith("data\tpid=1&category=c&action=multi&k1=v1&k2=v/2&dimension=&"));
+        Assert.Contains(lines, line => line.StartsWith("data\tpid=1&category=c&action=multi&k1=v1&k2=v%2F2&dimension=&"));
         Assert.Contains(lines, line => line.StartsWith("ga4\tG-DEFAULT\ten=core&ep.event_label=done&ep.ts_label=done&ep.core_func_name=export&ep.event_type=begin&ep.step_num=2&"));
         Assert.Contains(lines, line => line.StartsWith("data\tpid=1&category=c&action=core&event_label=done&ts_label=done&dimension=&account=a&core_func_name=export&event_type=begin&step_num=2&"));
     }

@@ -1,3 +1,5 @@
+using System;
+
 namespace DllWrapper.Weblog
 {
     /// <summary>
@@ -18,7 +20,7 @@ namespace DllWrapper.Weblog
             {
                 return -1;
             }
-            return m_pWebLog->SendUet("ec=" + category + "&ea=" + action + "&el=" + label);
+            return m_pWebLog->SendUet("ec=" + Uri.EscapeDataString(category ?? "") + "&ea=" + Uri.EscapeDataString(action ?? "") + "&el=" + Uri.EscapeDataString(label ?? ""));
         }
     }
 }

@@ -546,7 +546,7 @@ namespace DllWrapper.Weblog
             {
                 data.Append('&');
             }
-            data.Append(key).Append('=').Append(value);
+            data.Append(Uri.EscapeDataString(key)).Append('=').Append(Uri.EscapeDataString(value ?? ""));
         }
 
         /// <summary>
