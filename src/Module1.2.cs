@@ -1013,13 +1013,13 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsEqualAt(PmIterator* d, PmIterator* _Right)
     {
-        return (*(int*)d == *(int*)_Right ? (byte)1 : (byte)0) == 0;
+        return *(int*)d == *(int*)_Right;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsNotEqualAt(PmIterator* d, PmIterator* _Right)
     {
-        return *(int*)d == *(int*)_Right;
+        return (*(int*)d == *(int*)_Right ? (byte)1 : (byte)0) == 0;
     }
 
     /// <summary>
