@@ -146,9 +146,9 @@ internal partial class Module1
                         }
                         catch (OutOfMemoryException)
                         {
-                            // Fallback when the larger reallocation fails: grow by only 8 bytes,
-                            // yet the recorded size rises by 4 entries.
-                            IntPtr memory = Marshal.ReAllocHGlobal(new IntPtr(begin), new IntPtr((int)(*__pexit_list_size * 4u + 8u)));
+                            // Fallback when the larger reallocation fails: grow by only 4 entries
+                            // (16 bytes), which the recorded size then matches.
+                            IntPtr memory = Marshal.ReAllocHGlobal(new IntPtr(begin), new IntPtr((int)(*__pexit_list_size * 4u + 16u)));
                             end = (delegate*<void>*)((byte*)memory.ToPointer() + ((byte*)end - (byte*)begin));
                             begin = (delegate*<void>*)memory.ToPointer();
                             *__pexit_list_size += 4u;
