@@ -14,11 +14,13 @@ namespace DllWrapper.Weblog
         private string m_productName;
         private string m_productVersion;
         private Dictionary<string, string> m_dicHistory;
+        private Dictionary<string, string> m_dicStandardized;
 
         public GA4Report(IWebLog* pWebLog)
         {
             m_pWebLog = pWebLog;
             m_dicHistory = new Dictionary<string, string>();
+            m_dicStandardized = new Dictionary<string, string>();
         }
 
         private void ReleaseWebLog()
@@ -90,11 +92,12 @@ namespace DllWrapper.Weblog
             {
                 return;
             }
-            // Answers from the cache. Since that cache is shared with StringStandardize, a string
-            // first seen there returns that method's result instead.
-            if (m_dicHistory.ContainsKey(str))
+            // Answers from the cache, which keeps one result per symbol set; StringStandardize
+            // keeps its results apart.
+            string key = symbols + "\n" + str;
+            if (m_dicHistory.ContainsKey(key))
             {
-                str = m_dicHistory[str];
+                str = m_dicHistory[key];
                 return;
             }
             string original = str;
@@ -109,7 +112,7 @@ namespace DllWrapper.Weblog
             // Caches only strings that changed, and stops adding once 100 entries are held.
             if (original != str && m_dicHistory.Count < 100)
             {
-                m_dicHistory[original] = str;
+                m_dicHistory[key] = str;
             }
         }
 
@@ -119,9 +122,9 @@ namespace DllWrapper.Weblog
             {
                 return;
             }
-            if (m_dicHistory.ContainsKey(str))
+            if (m_dicStandardized.ContainsKey(str))
             {
-                str = m_dicHistory[str];
+                str = m_dicStandardized[str];
                 return;
             }
             string original = str;
@@ -147,9 +150,9 @@ namespace DllWrapper.Weblog
                     }
                 }
             }
-            if (original != result && m_dicHistory.Count < 100)
+            if (original != result && m_dicStandardized.Count < 100)
             {
-                m_dicHistory[original] = result;
+                m_dicStandardized[original] = result;
             }
             str = result;
         }
